@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class OnVisible : MonoBehaviour {
+	void Start () {
+	}
+
+	void OnBecameVisible() {
+	}
+
+	void OnBecameInvisible() {
+	}
+}

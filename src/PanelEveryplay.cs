@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PanelEveryplay : MonoBehaviour {
+	void OnEnable () {
+		EveryplayManager.Instance.SetPanelEveryplay ();
+	}
+}
