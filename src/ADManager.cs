@@ -56,6 +56,13 @@ public class ADManager : Singleton<ADManager>
 
 	public void ShowVideo()
 	{
-		
+		if (Advertisement.isReady (ZONE_VIDEO) && Advertisement.isShowing == false)
+		{
+			Advertisement.Show (ZONE_VIDEO, new ShowOptions (){pause = true, resultCallback = result =>
+				{
+					Common.Log("ShowVideo : " + result.ToString());
+				}
+			});
+		}
 	}
 }

@@ -299,7 +299,9 @@ public class CCPlayer : CCLife
 		Singleton<AudioManager>.Instance.StopWalkingSound ();
 		state = StatePlayer.Idle;
 		StopCoroutine2(corMove);
-		nodesPath.Clear ();
+		if (nodesPath != null) {
+			nodesPath.Clear ();
+		}
 		nodeIndex = 0;
 	}
 	

@@ -1,13 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public enum CamFollowState
-{
-	None,
-	NotFollow,
-	Follow,
-}
-
 public class CameraFollowPlayer : CameraMovement
 {
 	private CamFollowState state = CamFollowState.Follow;

@@ -11,7 +11,7 @@ public class EnemyEyeTrigger : HJ
 
     void OnTriggerEnter(Collider collider)
     {
-        if (scEnemy.state == StatePlayer.Falling)
+        if (scEnemy.state == CCLife.StatePlayer.Falling)
         {
             return;
         }
@@ -25,7 +25,7 @@ public class EnemyEyeTrigger : HJ
             Transform csNodes = collider.transform.parent;
             TouchRoad csTR = csNodes.GetComponent<TouchRoad>();
 
-            if (csTR.DragDir == DirMove.Standstill)
+            if (csTR.DragDir == DragDirection.None)
             {
                 scEnemy.MoveBack();
             }

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 using Soomla.Store;
 using System.Collections.Generic;
-using SimpleJSON;
 
 
 public class IAPManager : Singleton<IAPManager>
@@ -35,6 +34,7 @@ public class IAPManager : Singleton<IAPManager>
 		}
 
 		currency = (VirtualCurrency)StoreInfo.GetItemByItemId("currency_cc");
+		isAdsRemoved = StoreInventory.GetItemBalance(CCAssets.NO_ADS_LIFETIME_PRODUCT_ID) > 0;
 		DisplayCoin();
 	}
 
@@ -248,12 +248,13 @@ public class IAPManager : Singleton<IAPManager>
 
 	public bool IsCharacterInInventory(string keyCharacter)
 	{
-		return true;
+		return StoreInventory.GetItemBalance(ItemIdFromKeyCharacter(keyCharacter)) > 0;
 	}
 
 	public void RemoveAds()
 	{ 
 		panelIndicator.gameObject.SetActive(true);
+		Buy(CCAssets.NO_ADS_LIFETIME_PRODUCT_ID);
 	}
 
 	public void Restore()

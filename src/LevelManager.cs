@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Linq;
 using System.Collections;
-using SceneManager = CCLife.SceneManager;
 using Random = UnityEngine.Random;
 
 public class LevelManager : Singleton<LevelManager> {

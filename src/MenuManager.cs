@@ -66,7 +66,23 @@ public class MenuManager : Singleton<MenuManager>
     void Start()
     {
         camera = Camera.main;
+        btnChapts = ChildObjects("BtnChapts");
+        btnDreams = ChildObjects("BtnDreams");
+        btnLevels = Array.ConvertAll(ChildObjects("BtnLevels"), obj => (RectTransform)obj.transform);
+        MakeBtnLevelsInDream();
         Reset();
+    }
+
+    //씬에서 부모 오브젝트의 자식들을 순서대로 가져온다.
+    GameObject[] ChildObjects(string parentName)
+    {
+        Transform parent = GameObject.Find(parentName).transform;
+        GameObject[] objs = new GameObject[parent.childCount];
+        for (int i = 0; i < objs.Length; i++)
+        {
+            objs[i] = parent.GetChild(i).gameObject;
+        }
+        return objs;
     }
 
     void Reset()
@@ -249,6 +265,11 @@ public class MenuManager : Singleton<MenuManager>
     {
         btnTurnLeft.gameObject.SetActive(false);
         yield return new WaitForSeconds(0.5f);
+
+        foreach (GameObject obj in btnDreams)
+        {
+            obj.SetActive(true);
+        }
     }
 
     void HideBtnDreams()
@@ -274,7 +295,10 @@ public class MenuManager : Singleton<MenuManager>
 
     void HideBtnChapts()
     {
-
+        foreach (GameObject obj in btnChapts)
+        {
+            obj.SetActive(false);
+        }
     }
 
     RectTransform[] btnLevels;
@@ -390,7 +414,17 @@ public class MenuManager : Singleton<MenuManager>
 
     void HideBtnLevels()
     {
-
+        foreach (RectTransform btn in btnLevels)
+        {
+            btn.gameObject.SetActive(false);
+        }
+        foreach (RectTransform btn in btnLevelDreams)
+        {
+            btn.gameObject.SetActive(false);
+        }
+        btnBack.gameObject.SetActive(false);
+        btnAbout.gameObject.SetActive(true);
+        btnSetting.gameObject.SetActive(true);
     }
 
     void ShowMenuAbout(bool show)

@@ -25,6 +25,9 @@ public class SplashScreen : JALROREX
 		panelSplash = (RectTransform)self;
 		if(  !SceneManager.SplashShown ) {
 			panelImage = panelSplash.GetComponent<Image>();
+			if( !PlayerPrefs.HasKey("AppExecutionFirstTime") ) {
+				PlayerPrefs.SetString("AppExecutionFirstTime", System.DateTime.Now.ToString());
+			}
 			StartCoroutine( CRSplash() );
 			SceneManager.SplashShown = true;
 		}

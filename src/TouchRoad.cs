@@ -3,7 +3,7 @@
  * swipe direction, and TouchUp2 turns that direction into a rotate, raise or lower request on
  * MoveRoad, or into a node tap for RoadManager when there was no swipe. The calls must come in
  * that order, because TouchUp2 and every Drag method do nothing unless TouchDown2 has set
- * isTouchDown. The player's state acts as a shared lock: a drag needs it Stable and sets it
+ * isTouchDown. The player's state acts as a shared lock: a drag needs it Idle and sets it
  * Unstable, and the release only moves the road while it is Unstable. DragDir stays set until
  * RoadMovingDone or a refused release clears it.
  */
@@ -302,7 +302,7 @@ public class TouchRoad : HJ
   /// <summary>
   /// Records a left swipe at most once per press. It is refused on static roads, during blocks,
   /// without a press, after a vertical swipe, when the player is off this road, or when the player
-  /// is not Stable.
+  /// is not Idle.
   /// </summary>
   public void DragLeft()
   {
@@ -330,7 +330,7 @@ public class TouchRoad : HJ
     {
       return;
     }
-    if (PlayerManager.Instance.scPlayer.state != CCLife.StatePlayer.Stable)
+    if (PlayerManager.Instance.scPlayer.state != CCLife.StatePlayer.Idle)
     {
       return;
     }
@@ -365,7 +365,7 @@ public class TouchRoad : HJ
     {
       return;
     }
-    if (PlayerManager.Instance.scPlayer.state != CCLife.StatePlayer.Stable)
+    if (PlayerManager.Instance.scPlayer.state != CCLife.StatePlayer.Idle)
     {
       return;
     }
@@ -400,7 +400,7 @@ public class TouchRoad : HJ
     {
       return;
     }
-    if (PlayerManager.Instance.scPlayer.state != CCLife.StatePlayer.Stable)
+    if (PlayerManager.Instance.scPlayer.state != CCLife.StatePlayer.Idle)
     {
       return;
     }
@@ -434,7 +434,7 @@ public class TouchRoad : HJ
     {
       return;
     }
-    if (PlayerManager.Instance.scPlayer.state != CCLife.StatePlayer.Stable)
+    if (PlayerManager.Instance.scPlayer.state != CCLife.StatePlayer.Idle)
     {
       return;
     }

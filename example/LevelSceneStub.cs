@@ -1,0 +1,1 @@
+public static class LevelScene { public static void Build(string name) { } }

@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.Events): no layout, nothing drawn; the host clicks
+// Buttons with Host.Click.
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public class UnityEvent
+	{
+		readonly List<UnityAction> calls = new List<UnityAction>();
+		public void AddListener(UnityAction call) => calls.Add(call);
+		public void RemoveAllListeners() => calls.Clear();
+		public void Invoke()
+		{
+			foreach (UnityAction call in calls.ToArray())
+				call();
+		}
+	}
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.Events;
+
+	public class Graphic : Behaviour
+	{
+		public Color color { get; set; } = Color.white;
+		// As in Unity, the cross-fade acts on the canvas renderer's alpha, not on color; it is applied at once.
+		internal float crossFadeAlpha = 1;
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => crossFadeAlpha = alpha;
+	}
+
+	public class Text : Graphic
+	{
+		public string text { get; set; } = "";
+		public int fontSize { get; set; } = 14;
+		public float preferredHeight => string.IsNullOrEmpty(text) ? 0 : text.Split('\n').Length * fontSize;
+	}
+
+	public class Image : Graphic
+	{
+		public Sprite sprite { get; set; }
+	}
+
+	public class Button : Behaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, ISubmitHandler
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+
+		// Get-only (readonly field): a copy made by Instantiate starts with no listeners (Unity copies none added at run time).
+		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+		public bool interactable { get; set; } = true;
+
+		internal bool Press()
+		{
+			if (!gameObject.activeInHierarchy || !enabled || !interactable)
+				return false;
+			onClick.Invoke();
+			return true;
+		}
+
+		public void OnPointerDown(PointerEventData eventData) { }
+		public void OnPointerUp(PointerEventData eventData) { }
+		public void OnPointerEnter(PointerEventData eventData) { }
+		public void OnSubmit(BaseEventData eventData) => Press();
+	}
+
+	public class CanvasScaler : Behaviour
+	{
+		public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
+	}
+}
