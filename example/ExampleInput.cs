@@ -12,7 +12,9 @@ public static class ExampleInput
 	{
 		var a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0 || a[0].StartsWith("#")) return;
-		string name = a.Length > 1 ? a[1] : "";
+		// NAME may hold spaces ("Main Camera"); swipe ends with DX DY
+		int end = a[0] == "swipe" ? a.Length - 2 : a.Length;
+		string name = end > 1 ? string.Join(" ", a, 1, end - 1) : "";
 		switch (a[0])
 		{
 			case "wait": Host.RunSeconds(F(name)); return;
@@ -36,7 +38,7 @@ public static class ExampleInput
 			case "tap": Tap(go); break;
 			case "swipe":
 				var p = ScreenPos(go);
-				var d = new Vector2(F(a[2]), F(a[3]));
+				var d = new Vector2(F(a[end]), F(a[end + 1]));
 				Host.TouchDown(0, p); Host.Frame();
 				for (int i = 1; i <= 5; i++) { Host.TouchMove(0, new Vector2(p.x + d.x * i / 5, p.y + d.y * i / 5)); Host.Frame(); }
 				Host.TouchUp(0); Host.Frame();
@@ -97,6 +99,10 @@ public static class ExampleInput
 		if (img != null) s += string.Format(Inv, " image={0} alpha={1:0.##}", img.enabled ? "on" : "off", img.color.a);
 		var b = go.GetComponent<Button>();
 		if (b != null) s += " button=" + (b.enabled && b.interactable ? "interactable" : b.enabled ? "locked" : "disabled");
+		var r = go.GetComponent<Renderer>();
+		if (r != null) s += string.Format(Inv, " color=({0:0.##}, {1:0.##}, {2:0.##})", r.material.color.r, r.material.color.g, r.material.color.b);
+		foreach (var au in go.GetComponentsInChildren<AudioSource>())
+			if (au.gameObject == go) s += string.Format(Inv, " audio=[{0} {1} vol={2:0.##}]", au.clip != null ? au.clip.name : "-", au.isPlaying ? "playing" : "stopped", au.volume);
 		return s;
 	}
 }

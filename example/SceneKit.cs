@@ -85,18 +85,6 @@ public static class SceneKit
 		throw new MissingFieldException(target.GetType().Name, field);
 	}
 
-	public static object Get(object target, string field)
-	{
-		for (var t = target.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(field, All | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(target);
-			var p = t.GetProperty(field, All | BindingFlags.DeclaredOnly);
-			if (p != null) return p.GetValue(target);
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
-	}
-
 	// fits designer values to the field's type: GameObject <-> component, arrays of either, numbers
 	static object Convert(object v, Type to)
 	{
@@ -119,6 +107,4 @@ public static class SceneKit
 	{
 		return (Component)typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(t).Invoke(go, null);
 	}
-
-	public static int Layer(string name) { return LayerMask.NameToLayer(name); }
 }

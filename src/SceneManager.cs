@@ -4,7 +4,7 @@ public class SceneManager : Singleton<SceneManager>
 {
 	const int LEVELS_PER_STAGE = 40;
 
-	public static int currentStage = 1;
+	public static int currentStage = 0;
 	public static int currentLevel = 1;
 	public static bool SplashShown;
 

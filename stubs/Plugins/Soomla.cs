@@ -138,6 +138,7 @@ namespace Soomla.Store
 			StoreInfo.Set(assets);
 			Initialized = true;
 			StoreEvents.OnSoomlaStoreInitialized();
+			RestoreTransactions(); // the billing service restores the owned items when the store starts
 			return true;
 		}
 

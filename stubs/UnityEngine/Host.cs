@@ -20,6 +20,7 @@ namespace UnityEngine
 		internal static float dt = 1 / 60f;
 		internal static int screenWidth = 1280, screenHeight = 720;
 		static int frame, building;
+		internal static bool Building => building > 0;
 		static bool inFrame, endPhase, fixedRan;
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static string pendingScene;

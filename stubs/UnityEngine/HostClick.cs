@@ -11,6 +11,7 @@ namespace UnityEngine
 			bool over = PointerOverUI;
 			PointerOverUI = true;
 			try { return button.Press(); }
+			catch (System.Exception e) { Debug.LogException(e); return true; }
 			finally { PointerOverUI = over; }
 		}
 	}

@@ -9,11 +9,14 @@ namespace UnityEngine.Events
 
 	public class UnityEvent
 	{
-		readonly List<UnityAction> calls = new List<UnityAction>();
-		public void AddListener(UnityAction call) => calls.Add(call);
+		// listeners added while a scene is built are the designer's (persistent): RemoveAllListeners keeps them
+		readonly List<UnityAction> persistent = new List<UnityAction>(), calls = new List<UnityAction>();
+		public void AddListener(UnityAction call) => (Host.Building ? persistent : calls).Add(call);
 		public void RemoveAllListeners() => calls.Clear();
 		public void Invoke()
 		{
+			foreach (UnityAction call in persistent.ToArray())
+				call();
 			foreach (UnityAction call in calls.ToArray())
 				call();
 		}

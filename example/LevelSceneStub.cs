@@ -1,1 +1,0 @@
-public static class LevelScene { public static void Build(string name) { } }
