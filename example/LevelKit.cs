@@ -53,7 +53,7 @@ public static class LevelKit
 
 	public static GameObject Goal(GameObject node, string name = "Goal")
 	{
-		var g = OnNode(name, node, .95f, Vector3.one * .5f, "Goal", 0);
+		var g = OnNode(name, node, 1f, Vector3.one * .4f, "Goal", 0);
 		g.AddComponent<Goal>();
 		Add<MK_RotateObject>(g, "speed", 2f);
 		return g;
@@ -111,6 +111,6 @@ public static class LevelKit
 	// a Static block: stops walkers (PlayerEyeTrigger) and sends back a road that moves into it (CCNodeTrigger)
 	public static void Block(Transform level, string name, Vector3 pos)
 	{
-		Prefabs.Box(name, level, pos, Vector3.one, "Static", true).layer = 0;
+		Prefabs.Box(name, level, pos, Vector3.one * .98f, "Static", true).layer = 0;
 	}
 }

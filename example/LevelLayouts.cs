@@ -5,15 +5,22 @@ using static LevelKit;
 
 public static class LevelLayouts
 {
-	static readonly Action<Transform>[] Cycle = { Walk, Rotate, PadUp, Walker, Pursuer, Ghosts, Cannons, Crush, QueenWalks, Greeter };
+	static readonly Action<Transform>[] Cycle = { Walk, Rotate, PadUp, Walker, Pursuer, Ghosts, Cannons, Crush };
 
-	public static void Build(string scene, int level, Transform lv)
+	// the levels whose story (LevelManager's dialogs) needs a layout of its own
+	static Action<Transform> Story(string scene, int level)
 	{
-		if (scene == "Chapter2" && level == 4) BatonLevel(lv);
-		else if (scene == "Chapter4" && level == 4) QueenWalks(lv);
-		else if (scene == "Chapter4" && level == 5) WizardLevel(lv);
-		else Cycle[(level - 1) % Cycle.Length](lv);
+		switch (scene + "-" + level)
+		{
+			case "Chapter2-3": case "Chapter2-5": case "Chapter3-5": case "Chapter4-4": return QueenWalks;
+			case "Chapter2-4": return BatonLevel;
+			case "Chapter2-6": return Greeter;
+			case "Chapter4-5": return WizardLevel;
+		}
+		return Cycle[(level - 1) % Cycle.Length];
 	}
+
+	public static void Build(string scene, int level, Transform lv) { Story(scene, level)(lv); }
 
 	static Vector3 V(float x, float y, float z) { return new Vector3(x, y, z); }
 
@@ -30,10 +37,10 @@ public static class LevelLayouts
 
 	static void Walk(Transform lv)
 	{
-		var a = Road(lv, "RoadA", Vector3.zero, true, 0, 0, 0, 1, 0, 0, 2, 0, 0, 1, 0, -1, 2, 1, -1);
+		var a = Road(lv, "RoadA", Vector3.zero, true, 0, 0, 0, 1, 0, 0, 2, 0, 0, 1, 0, -1, 1, 0, -2, 2, 1, -2);
 		Spawn(a[0]);
 		Courage(a[2]);
-		Name(a, null, null, null, "NodeBlocked", "NodeHigh");
+		Name(a, null, null, null, null, "NodeBlocked", "NodeHigh");
 		Block(lv, "Block", V(1, 1, -1));
 		var b = Road(lv, "RoadB", Vector3.zero, false, 3, 0, 0, 3, 0, -1, 3, 0, -2);
 		Coin(b[1]);
@@ -90,8 +97,10 @@ public static class LevelLayouts
 		Spawn(c[0]);
 		Name(c, "NodeC0", "NodeC1", "NodeC2");
 		Cannon(lv, "CannonSide", V(3, 1, 0));
-		Cannon(lv, "CannonTop", V(-1, 0, 0));
-		GoalAt(Road(lv, "RoadG", Vector3.zero, true, 0, 0, -1, 0, 0, -2, 1, 0, -2)[2]);
+		Cannon(lv, "CannonTop", V(2, 0, 1)).interval = 4;
+		var g = Road(lv, "RoadG", Vector3.zero, true, 0, 0, -1, 0, 0, -2, 1, 0, -2);
+		g[0].name = "NodeSafe";
+		GoalAt(g[2]);
 		Person<Enemy1>("People1", Road(lv, "RoadX", Vector3.zero, true, -5, 0, 0, -4, 0, 0, -3, 0, 0)[0], 90);
 	}
 

@@ -12,8 +12,8 @@
 //   5 Pursuer  People2 (Enemy2) chases the player across linked roads and fails the level on contact; swipe NodeP2 up
 //              to break the link and reach NodeGoal.
 //   6 Ghosts   Ghost1 (walker) and Ghost2 (pursuer) fail the level on contact; Ghost3 (particles) can't be crushed.
-//   7 Cannons  CannonSide stands linked to the player's road; swipe NodeC1 down: it fires along its open side, and
-//              CannonTop, now linked, fires from above; a hit person (People1) is stunned and walks on. Tap NodeGoal.
+//   7 Cannons  CannonSide stands linked to the player's road; swipe NodeC1 down: it fires along its open side (a hit
+//              on People1 stuns it), and CannonTop, now linked, fires from above. Tap NodeSafe or NodeGoal.
 //   8 Crush    swipe NodeR2 left: the road turns into People1 below, who falls; swipe NodeR1 down: it crushes People3;
 //              either fails the level. Swipe NodeR1 up and tap NodeGoal to clear.
 //   9 Queen    the Queen walks to her target when she stops talking and raises her road (Chapter4 4: dialog 4041).

@@ -21,8 +21,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool _enabled = true;
-		internal bool awoken, isOn, started;
+		internal bool _enabled = true, awoken, isOn, started;
 		public bool enabled
 		{
 			get => _enabled;

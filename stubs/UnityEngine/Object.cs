@@ -55,7 +55,11 @@ namespace UnityEngine
 			t.position = pos ?? src.transform.position;
 			t.rotation = rot ?? src.transform.rotation;
 			foreach (var kv in new List<KeyValuePair<object, object>>(map))
-				if (kv.Key is Component c && !(c is Transform)) CopyFields(c, kv.Value, map);
+				if (kv.Key is Component c && !(c is Transform))
+				{
+					if (c is Behaviour b) ((Behaviour)kv.Value)._enabled = b._enabled;
+					CopyFields(c, kv.Value, map);
+				}
 			Host.Sync(copy);
 			return (Object)map[original];
 		}

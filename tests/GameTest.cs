@@ -1,0 +1,48 @@
+// Base of the job tests: a fresh engine, PlayerPrefs in a temporary folder, the example's scenes registered and
+// the game's run-wide state back at its start. The engine is one per process, so tests run one at a time.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataPath = Directory.CreateTempSubdirectory("game-test").FullName;
+
+	protected GameTest()
+	{
+		Host.Reset();
+		Host.PersistentDataPath = dataPath;
+		Scenes.RegisterAll();
+		SceneManager.currentStage = 0;
+		SceneManager.currentLevel = 1;
+		SceneManager.SplashShown = true;
+		LevelManager.isGamePlaying = true;
+	}
+
+	public void Dispose()
+	{
+		Host.Reset();
+		Directory.Delete(dataPath, true);
+	}
+
+	// loads a level scene at that level, as the menu does, and lets it start
+	protected static void OpenLevel(string scene, int stage, int level)
+	{
+		SceneManager.currentStage = stage;
+		SceneManager.currentLevel = level;
+		new GameObject("Loader").AddComponent<SceneManager>().IsDream = scene.StartsWith("Dream");
+		Host.LoadScene(scene);
+		Host.RunFrames(3);
+	}
+
+	protected static void Input(string line) => ExampleInput.Run(line);
+	protected static GameObject Find(string name) => Host.FindAny(name);
+	protected static string TextOf(string name) => Find(name).GetComponentInChildren<Text>().text;
+	protected static bool Active(string name) => Find(name) != null && Find(name).activeInHierarchy;
+	protected static bool Logged(string part) => Host.Logs.Any(l => l.Contains(part));
+}
