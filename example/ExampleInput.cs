@@ -66,7 +66,12 @@ public static class ExampleInput
 
 	static float F(string s) { return float.Parse(s, Inv); }
 
-	static Vector2 ScreenPos(GameObject go) { return Host.WorldToScreen(go.transform.position); }
+	// a user touches the top of a 3D object's box
+	static Vector2 ScreenPos(GameObject go)
+	{
+		var r = go.GetComponent<Renderer>();
+		return Host.WorldToScreen(r != null ? r.bounds.center + Vector3.up * r.bounds.extents.y : go.transform.position);
+	}
 
 	static void Tap(GameObject go)
 	{

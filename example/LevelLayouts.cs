@@ -145,7 +145,8 @@ public static class LevelLayouts
 	{
 		var p = Road(lv, "RoadP", Vector3.zero, false, 0, 0, 0, 1, 0, 0, 2, 0, 0);
 		Spawn(p[0]);
-		GoalAt(p[2], "NodeGoal1", "Goal1");
+		// Goal1 stands at the far edge of its node: it is touched only when the walk there has ended, before the road sinks
+		GoalAt(p[2], "NodeGoal1", "Goal1").transform.localPosition += new Vector3(.48f, 0, 0);
 		GoalAt(Road(lv, "RoadDeep", Vector3.zero, true, 3, -50, 0, 4, -50, 0, 4, -50, 1)[2], "NodeGoal2", "Goal2");
 		Person<Wizard>("Wizard", Road(lv, "RoadWizard", Vector3.zero, true, 3, -50, -2, 4, -50, -2)[1], 270);
 	}

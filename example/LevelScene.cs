@@ -1,27 +1,29 @@
 // The level scenes (Chapter1-4, Dream1-5) built in code when the game loads them: camera, managers, panels, dialog
 // bubbles, weather and decor, boundaries, and the 40 levels of the stage (objects tagged "Level", "Level01".."Level40",
-// copies of the layouts in LevelLayouts). What each level shows (level n of every scene plays layout (n-1) % 10 of the
-// list below, except the ones named in brackets):
-//   1 Walk     two linked roads; tap NodeGoal walks there (courage, coin, goal). NodeHigh can't be reached;
-//              NodeBlocked is behind a Static block, so the player stops short. (Chapter1 1: "Stage 1 Clear!")
-//   2 Rotate   swipe NodeR2 left: the road turns a quarter around the player; swipe NodeR1 up: it rises a step and links
-//              to NodeGoal's road. Swipe NodeR2 right: it hits BlockR and turns back with a spark; down twice: the
-//              second hits BoundaryFloor, which flashes, and goes back.
-//   3 Pad      tap NodePad: standing on the pad raises its road a step, linking it to NodeGoal's road.
+// copies of the layouts in LevelLayouts). Which level shows what: level n of every scene plays layout (n-1) % 8 below,
+// except the story levels named after the list. Every level has 10 moves; level 40 shows "All Stages Clear!".
+//   1 Walk     tap NodeGoal: the player walks over two linked roads, picks up courage and a coin, reaches the goal
+//              (Chapter1 1: "Stage 1 Clear!"). NodeHigh can't be reached; NodeBlocked lies behind a Static block: the
+//              player stops short.
+//   2 Rotate   swipe NodeR2 left: the road turns a quarter around the player; swipe NodeR1 up: it rises a step and
+//              links to NodeGoal's road. Swipe NodeR2 right: it hits BlockR and turns back with a spark; swipe NodeR1
+//              down twice: the second move hits BoundaryFloor, which flashes, and the road goes back.
+//   3 Pad      tap NodePad: the player stops on the pad, which raises its road a step, linking it to NodeGoal's road.
 //   4 Walker   People1 (Enemy1) walks the roads and turns at their ends; meeting the player blocks both (dialog 3001).
-//   5 Pursuer  People2 (Enemy2) chases the player across linked roads and fails the level on contact; swipe NodeP2 up
-//              to break the link and reach NodeGoal.
-//   6 Ghosts   Ghost1 (walker) and Ghost2 (pursuer) fail the level on contact; Ghost3 (particles) can't be crushed.
+//   5 Pursuer  People2 (Enemy2) chases the player over linked roads and fails the level on contact; swipe NodeP2 up to
+//              break the link, then tap NodeGoal.
+//   6 Ghosts   Ghost2 (a pursuer) fails the level on contact, so does Ghost1 (a walker); Ghost3 (particles) walks.
 //   7 Cannons  CannonSide stands linked to the player's road; swipe NodeC1 down: it fires along its open side (a hit
-//              on People1 stuns it), and CannonTop, now linked, fires from above. Tap NodeSafe or NodeGoal.
+//              stuns People1, a hit on the player fails the level) and CannonTop, now linked, fires from above. Tap
+//              NodeSafe or NodeGoal to get out of the line of fire.
 //   8 Crush    swipe NodeR2 left: the road turns into People1 below, who falls; swipe NodeR1 down: it crushes People3;
-//              either fails the level. Swipe NodeR1 up and tap NodeGoal to clear.
-//   9 Queen    the Queen walks to her target when she stops talking and raises her road (Chapter4 4: dialog 4041).
-//  10 People3  People3 greets when its talk ends; courage on the way to NodeGoal.
-//  [Chapter2 4: Baton, picked up on the way to NodeGoal (dialog 2041). Chapter4 5: Wizard, tap NodeGoal1: the road sinks
-//   to the deep roads, the Wizard appears in flames and talks (4061), tap NodeGoal2 (4081); BtnGameEnd ends the story.
-//   Dream1 1-2: the turn and zoom guides. Dream5: the RocketLauncher fires at the player every 10 s.]
-// Level 40 of every scene shows "All Stages Clear!". Each level has 10 moves (RoadManager.movements).
+//              either fails the level. Swipe NodeR1 up, then tap NodeGoal.
+// Story levels: the Queen (she talks, walks to NodeQueenTarget and raises her road) in Chapter2 3 and 5, Chapter3 5 and
+// Chapter4 4; Chapter2 4: a Baton on the way to NodeGoal (dialog 2041); Chapter2 6: People3 stands by the road;
+// Chapter4 5: tap NodeGoal1, the road sinks to the deep roads, the Wizard appears in flames and talks (4061), tap
+// NodeGoal2 (4081), BtnGameEnd ends the story. Dream1 1 and 2 show the turn and zoom guides; in Dream5 the
+// RocketLauncher fires at the player every 10 s. Weather (Environment): Chapter4 and the dreams (not Dream1 1-10),
+// in levels 3-5 and 8-10 of every ten.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's AudioSource, Animator, Light and LensFlare: nothing is heard or shown, state is kept.
+// Stand-in for the Unity engine's AudioSource, Animator, Light and LensFlare: nothing is heard or shown, state is kept;
+// a one-shot sound is one log line.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,7 +16,7 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = clip != null;
 		public void Stop() => isPlaying = false;
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) => Debug.Log("AudioSource.PlayOneShot: " + clip?.name);
 	}
 
 	public class Animator : Behaviour

@@ -41,7 +41,9 @@ namespace UnityEngine
 				if (Slab(o, d, b.min.n, b.max.n, out float t) && t < best)
 				{
 					best = t;
-					hitInfo.transform = col.transform;
+					Transform body = col.transform; // as in Unity: the attached Rigidbody's transform, else the collider's
+					while (body != null && body.GetComponent<Rigidbody>() == null) body = body.parent;
+					hitInfo.transform = body ?? col.transform;
 					hitInfo.point = new Vector3(o + d * t);
 				}
 			}
