@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
 		SceneManager.currentLevel = 1;
 		SceneManager.SplashShown = true;
 		LevelManager.isGamePlaying = true;
+		new GameObject("SceneManager").AddComponent<SceneManager>().IsDream = false;
 	}
 
 	public void Dispose()
@@ -35,13 +36,15 @@ public abstract class GameTest : IDisposable
 	{
 		SceneManager.currentStage = stage;
 		SceneManager.currentLevel = level;
-		new GameObject("Loader").AddComponent<SceneManager>().IsDream = scene.StartsWith("Dream");
+		SceneManager.Instance.IsDream = scene.StartsWith("Dream");
 		Host.LoadScene(scene);
 		Host.RunFrames(3);
 	}
 
 	protected static void Input(string line) => ExampleInput.Run(line);
-	protected static GameObject Find(string name) => Host.FindAny(name);
+	// an active object of that name before an inactive one (the levels hold copies of a few layouts)
+	protected static GameObject Find(string name) =>
+		Host.SceneObjects().Where(go => go.name == name).OrderBy(go => !go.activeInHierarchy).FirstOrDefault();
 	protected static string TextOf(string name) => Find(name).GetComponentInChildren<Text>().text;
 	protected static bool Active(string name) => Find(name) != null && Find(name).activeInHierarchy;
 	protected static bool Logged(string part) => Host.Logs.Any(l => l.Contains(part));
