@@ -23,6 +23,8 @@ public abstract class GameTest : IDisposable
 		SceneManager.SplashShown = true;
 		LevelManager.isGamePlaying = true;
 		new GameObject("SceneManager").AddComponent<SceneManager>().IsDream = false;
+		// each test is a new install: the store starts again on its first IAPManager
+		typeof(Soomla.Store.SoomlaStore).GetProperty("Initialized").SetValue(null, false);
 	}
 
 	public void Dispose()

@@ -118,7 +118,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void DreamMap_DragPansWithinLimits_OpensNothing()
+	public void Drag_PansCamerasWithinLimits_OpensNothing()
 	{
 		LoadMain();
 		Input("click dreamNext");
@@ -133,6 +133,15 @@ public class MenuTests : GameTest
 		Input("swipe 1-1 0 -9000");
 		Assert.Equal(150f, cam.position.z);
 		Assert.Equal("Main", Host.SceneName);
+		IAPManager.Instance.GetCurrency(1); // the store button needs coins (the first-start gift comes once per process)
+		Host.RunSeconds(1.1f);
+		Input("click BtnCharacters");
+		Host.Frame();
+		var store = Find("StoreCamera").transform;
+		Input("swipe Selector 300 0");
+		Assert.Equal(0f, store.position.x);
+		Input("swipe Selector -9000 0");
+		Assert.Equal(155f, store.position.x);
 	}
 
 	[Fact]
