@@ -12,7 +12,8 @@
 //   4 Walker   People1 (Enemy1) walks the roads and turns at their ends; meeting the player blocks both (dialog 3001).
 //   5 Pursuer  People2 (Enemy2) chases the player over linked roads and fails the level on contact; swipe NodeP2 up to
 //              break the link, then tap NodeGoal.
-//   6 Ghosts   Ghost2 (a pursuer) fails the level on contact, so does Ghost1 (a walker); Ghost3 (particles) walks.
+//   6 Ghosts   Ghost2 (a pursuer) fails the level on contact, so does Ghost1 (a walker: tap NodeEnd to meet it first);
+//              Ghost3 (particles) walks.
 //   7 Cannons  CannonSide stands linked to the player's road; swipe NodeC1 down: it fires along its open side (a hit
 //              stuns People1, a hit on the player fails the level) and CannonTop, now linked, fires from above. Tap
 //              NodeSafe or NodeGoal to get out of the line of fire.
@@ -114,6 +115,7 @@ public static class LevelScene
 		// UI: moves and coins, panels, the coin store, the message box, the God bubble, the touch guides
 		var canvas = UI("Canvas", null).transform;
 		canvas.gameObject.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
+		LevelServices.Add(canvas);
 		rm.textMovements = Label("TextMoves", canvas, "10");
 		var txtCoin = Label("TextCoin", canvas, "0");
 		var completed = Panel("PanelMissionCompleted", canvas, "");

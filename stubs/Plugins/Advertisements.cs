@@ -1,5 +1,6 @@
 // Stand-in for the Unity Ads SDK (UnityEngine.Advertisements, the older API): supported, ready in every
-// zone once initialized; Show logs the ad and calls back with a finished result.
+// zone once initialized (unless test code clears Filled: no ad to show); Show logs the ad and calls back
+// with a finished result.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -18,10 +19,11 @@ namespace UnityEngine.Advertisements
 		public static bool allowPrecache { get; set; }
 		public static bool isInitialized { get; private set; }
 		public static bool isShowing { get; private set; }
+		public static bool Filled = true; // only test code may clear it
 
 		public static void Initialize(string appId, bool testMode) { isInitialized = true; Debug.Log("ads initialized: " + appId); }
 
-		public static bool isReady(string zoneId) => isInitialized;
+		public static bool isReady(string zoneId) => isInitialized && Filled;
 
 		public static void Show(string zoneId, ShowOptions options)
 		{
