@@ -143,7 +143,11 @@ public static class LevelScene
 		var indicator = UI("PanelIndicator", canvas, false);
 		indicator.AddComponent<PanelIndicator>();
 		var quit = Panel("PanelQuit", canvas);
-		Label("StageInfo", quit.transform).gameObject.AddComponent<StageInfo>();
+		quit.AddComponent<PauseGamePlay>();
+		var info = Label("StageInfo", quit.transform);
+		info.gameObject.AddComponent<StageInfo>();
+		((RectTransform)quit.transform).sizeDelta = new Vector2(200, 100);
+		Add<UIAutoResizeFromUIElement>(quit, "text", info);
 		Btn("BtnYes", quit.transform, () => lm.GotoMain(), "Yes");
 		Btn("BtnNo", quit.transform, () => quit.SetActive(false), "No");
 		Btn("BtnPause", canvas, () => quit.SetActive(true), "II");

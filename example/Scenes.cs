@@ -6,6 +6,7 @@ public static class Scenes
 	public static void RegisterAll()
 	{
 		Host.RegisterScene("Main", MainScene.Build);
+		Host.RegisterScene("Samples", SamplesScene.Build);
 		for (int i = 1; i <= 4; i++) Reg("Chapter" + i);
 		for (int i = 1; i <= 5; i++) Reg("Dream" + i);
 	}
