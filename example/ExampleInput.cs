@@ -104,6 +104,8 @@ public static class ExampleInput
 		if (img != null) s += string.Format(Inv, " image={0} alpha={1:0.##}", img.enabled ? "on" : "off", img.color.a);
 		var b = go.GetComponent<Button>();
 		if (b != null) s += " button=" + (b.enabled && b.interactable ? "interactable" : b.enabled ? "locked" : "disabled");
+		var ani = go.GetComponent<Animator>();
+		if (ani != null) s += " animator state=" + ani.GetInteger("state");
 		var r = go.GetComponent<Renderer>();
 		if (r != null) s += string.Format(Inv, " color=({0:0.##}, {1:0.##}, {2:0.##})", r.material.color.r, r.material.color.g, r.material.color.b);
 		foreach (var au in go.GetComponentsInChildren<AudioSource>())
