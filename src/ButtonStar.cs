@@ -39,6 +39,7 @@ public class ButtonStar : HJ
 
     void OnMouseDown()
 	{
+		savedStarNo = PlayerPrefs.GetInt("SelectedStarNo");
 		Singleton<AudioManager>.Instance.PlaySound(auButton);
 			
 		if(savedStarNo == 0 || savedStarNo == star)
