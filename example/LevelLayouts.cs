@@ -84,7 +84,9 @@ public static class LevelLayouts
 
 	static void Ghosts(Transform lv)
 	{
-		Spawn(Road(lv, "RoadP", Vector3.zero, true, 0, 0, 0, 1, 0, 0, 2, 0, 0)[0]);
+		var p = Road(lv, "RoadP", Vector3.zero, true, 0, 0, 0, 1, 0, 0, 2, 0, 0);
+		Spawn(p[0]);
+		p[2].name = "NodeEnd";
 		Person<Ghost1>("Ghost1", Road(lv, "RoadM", Vector3.zero, false, 3, 0, 0, 4, 0, 0, 5, 0, 0)[2], 270);
 		Person<Ghost2>("Ghost2", Road(lv, "RoadQ", Vector3.zero, true, -3, 0, 0, -2, 0, 0, -1, 0, 0)[0], 90, "speed", .4f);
 		GoalAt(Road(lv, "RoadZ", Vector3.zero, true, 5, 0, -1, 5, 0, -2)[1]);
@@ -137,7 +139,7 @@ public static class LevelLayouts
 	{
 		var p = Road(lv, "RoadP", Vector3.zero, true, 0, 0, 0, 1, 0, 0, 2, 0, 0, 3, 0, 0);
 		Spawn(p[0]);
-		Baton(p[2]);
+		Baton(p[1]);
 		GoalAt(p[3]);
 	}
 

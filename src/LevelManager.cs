@@ -108,6 +108,7 @@ public class LevelManager : Singleton<LevelManager> {
 			if (Singleton<IAPManager>.Instance.GetUserCoins () < takeCoins) {
 				// Not enough coins display purchase pannel
 				ShowAds (true);
+				panelMissionFailed.gameObject.SetActive (true);
 				if (!panelNotEnoughCoins.gameObject.activeSelf) {
 					panelNotEnoughCoins.gameObject.SetActive (true);
 				}

@@ -173,7 +173,7 @@ public class TouchRoad : HJ
     touchedNode = GetTouchedNode(hitPoint);
 
     // Static roads only take taps, so the front/behind test is only needed for movable ones.
-    if (!scRoad.IsStatic)
+    if (!scRoad.IsStatic && touchedNode != null)
     {
       touchedPosV2 = touchedNode.position.XZ();
 
