@@ -33,8 +33,6 @@ using static SceneKit;
 
 public static class LevelScene
 {
-	static T Manager<T>(params object[] fields) where T : Component { return Add<T>(Obj(typeof(T).Name), fields); }
-
 	static GameObject Panel(string name, Transform canvas, string text = null)
 	{
 		var p = Img(name, canvas).gameObject;
@@ -50,18 +48,9 @@ public static class LevelScene
 		var players = Prefabs.Players();
 
 		// managers
-		Manager<SceneManager>();
-		Manager<InputManager>();
-		Manager<SocialManager>();
-		Manager<ADManager>();
-		Manager<DialogManager>();
-		Manager<AudioManager>();
-		Manager<MultiLangManager>();
-		Manager<AppKeyProc>();
+		Managers();
 		Manager<GoalManager>();
 		Manager<TouchRoadWithRay>();
-		var fx = Manager<FxManager>();
-		Obj("FxSparkRising", fx.transform).SetActive(false);
 		var iap = Manager<IAPManager>();
 		Manager<PlayerManager>("players", players, "charactersGold", new GameObject[0], "charactersLowPrice", new GameObject[0],
 			"charactersHighPrice", new GameObject[0]);

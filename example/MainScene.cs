@@ -29,7 +29,6 @@ public static class MainScene
 		return v;
 	}
 
-	static T Manager<T>() where T : Component { return Obj(typeof(T).Name).AddComponent<T>(); }
 
 	public static void Build()
 	{
@@ -53,18 +52,9 @@ public static class MainScene
 		canvas.gameObject.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
 
 		// managers
-		Manager<SceneManager>();
-		Manager<InputManager>();
-		Manager<SocialManager>();
-		Manager<ADManager>();
-		Manager<DialogManager>();
-		Manager<AudioManager>();
-		Manager<MultiLangManager>();
-		Manager<AppKeyProc>();
+		Managers();
 		Manager<SoomlaIABServiceTrigger>();
 		Add<PlayMusic>(Obj("PlayMusic"), "clipMain", Clip("WMBG"));
-		var fx = Manager<FxManager>();
-		Obj("FxSparkRising", fx.transform).SetActive(false);
 		var mm = Manager<MenuManager>();
 		var iap = Manager<IAPManager>();
 

@@ -64,6 +64,23 @@ public static class SceneKit
 		return b;
 	}
 
+	// a manager on an object of its own name
+	public static T Manager<T>(params object[] fields) where T : Component { return Add<T>(Obj(typeof(T).Name), fields); }
+
+	// the managers every scene of the game holds
+	public static void Managers()
+	{
+		Manager<SceneManager>();
+		Manager<InputManager>();
+		Manager<SocialManager>();
+		Manager<ADManager>();
+		Manager<DialogManager>();
+		Manager<AudioManager>();
+		Manager<MultiLangManager>();
+		Manager<AppKeyProc>();
+		Obj("FxSparkRising", Manager<FxManager>().transform).SetActive(false);
+	}
+
 	// AddComponent then set fields: Add<T>(go, "field", value, "field2", value2, ...)
 	public static T Add<T>(GameObject go, params object[] fields) where T : Component
 	{
