@@ -101,7 +101,7 @@ public static class ExampleInput
 		var t = go.GetComponent<Text>() ?? go.GetComponentInChildren<Text>();
 		if (t != null) s += string.Format(" text=\"{0}\"{1}", t.text.Replace("\n", "\\n").Replace("\r", ""), t.enabled ? "" : "(hidden)");
 		var img = go.GetComponent<Image>();
-		if (img != null) s += string.Format(Inv, " image={0} alpha={1:0.##}", img.enabled ? "on" : "off", img.color.a);
+		if (img != null) s += string.Format(Inv, " image={0} alpha={1:0.##}", img.enabled ? "on" : "off", img.color.a * img.canvasAlpha);
 		var b = go.GetComponent<Button>();
 		if (b != null) s += " button=" + (b.enabled && b.interactable ? "interactable" : b.enabled ? "locked" : "disabled");
 		var ani = go.GetComponent<Animator>();

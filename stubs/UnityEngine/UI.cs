@@ -30,9 +30,27 @@ namespace UnityEngine.UI
 	public class Graphic : Behaviour
 	{
 		public Color color { get; set; } = Color.white;
-		// As in Unity, the cross-fade acts on the canvas renderer's alpha, not on color; it is applied at once.
-		internal float crossFadeAlpha = 1;
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => crossFadeAlpha = alpha;
+		// As in Unity, the cross-fade acts on the canvas renderer's alpha, not on color, over duration seconds.
+		float fadeFrom = 1, fadeTo = 1, fadeStart, fadeDuration;
+		bool fadeRealtime;
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
+		{
+			fadeFrom = canvasAlpha;
+			fadeTo = alpha;
+			fadeDuration = duration;
+			fadeRealtime = ignoreTimeScale;
+			fadeStart = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
+		}
+
+		// host-side (not Unity's): the canvas renderer's alpha now
+		public float canvasAlpha
+		{
+			get
+			{
+				float t = (fadeRealtime ? Time.realtimeSinceStartup : Time.time) - fadeStart;
+				return t >= fadeDuration ? fadeTo : fadeFrom + (fadeTo - fadeFrom) * t / fadeDuration;
+			}
+		}
 	}
 
 	public class Text : Graphic
