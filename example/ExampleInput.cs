@@ -107,7 +107,9 @@ public static class ExampleInput
 		var ani = go.GetComponent<Animator>();
 		if (ani != null) s += " animator state=" + ani.GetInteger("state");
 		var r = go.GetComponent<Renderer>();
-		if (r != null) s += string.Format(Inv, " color=({0:0.##}, {1:0.##}, {2:0.##})", r.material.color.r, r.material.color.g, r.material.color.b);
+		if (r != null) s += string.Format(Inv, " renderer={3} color=({0:0.##}, {1:0.##}, {2:0.##})", r.material.color.r, r.material.color.g, r.material.color.b, r.enabled ? "on" : "off");
+		var cam = go.GetComponent<Camera>();
+		if (cam != null) s += string.Format(Inv, " camera {0}={1:0.##}", cam.orthographic ? "size" : "fov", cam.orthographic ? cam.orthographicSize : cam.fieldOfView);
 		foreach (var au in go.GetComponentsInChildren<AudioSource>())
 			if (au.gameObject == go) s += string.Format(Inv, " audio=[{0} {1} vol={2:0.##}]", au.clip != null ? au.clip.name : "-", au.isPlaying ? "playing" : "stopped", au.volume);
 		return s;
