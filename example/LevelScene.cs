@@ -151,13 +151,7 @@ public static class LevelScene
 		god.AddComponent<Animator>();
 		Label("Text", god.transform);
 		god.AddComponent<CanvasDialog>();
-		var msgBox = UI("MsgBox", canvas).AddComponent<MsgBox>();
-		var panelMsgBox = UI("PanelMsgBox", msgBox.transform);
-		Label("TextTitle", panelMsgBox.transform);
-		Label("TextContent", panelMsgBox.transform);
-		Btn("BtnOk", panelMsgBox.transform, null, "OK");
-		Btn("BtnBack", panelMsgBox.transform, () => msgBox.Hide(), "Back");
-		msgBox.panelMsgBox = (RectTransform)panelMsgBox.transform;
+		MessageBox(canvas);
 		Add<IAPManager>(iap.gameObject, "txtCoin", txtCoin, "panelIAP", panelIAP, "panelBoughtMove", boughtMove,
 			"panelNotEnoughCoins", noCoins, "panelIndicator", indicator, "panelFailedMove", failedMove);
 

@@ -150,14 +150,7 @@ public static class MainScene
 		}
 		panelEnding.gameObject.SetActive(false);
 
-		// message box (PanelMsgBox starts active: MsgBox finds its children in Awake and hides the panel in Start)
-		var msgBox = UI("MsgBox", canvas).AddComponent<MsgBox>();
-		var panelMsgBox = UI("PanelMsgBox", msgBox.transform);
-		Label("TextTitle", panelMsgBox.transform);
-		Label("TextContent", panelMsgBox.transform);
-		Btn("BtnOk", panelMsgBox.transform, null, "OK");
-		Btn("BtnBack", panelMsgBox.transform, () => msgBox.Hide(), "Back");
-		Set(msgBox, "panelMsgBox", panelMsgBox);
+		MessageBox(canvas);
 
 		// the 3D dream map: five prefabs of level buttons (a cube with a label), laid out by MakeMainButtons
 		var s = new GameObject[5];

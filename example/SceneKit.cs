@@ -81,6 +81,18 @@ public static class SceneKit
 		Obj("FxSparkRising", Manager<FxManager>().transform).SetActive(false);
 	}
 
+	// the message box (PanelMsgBox starts active: MsgBox finds its children in Awake and hides the panel in Start)
+	public static void MessageBox(Transform canvas)
+	{
+		var msgBox = UI("MsgBox", canvas).AddComponent<MsgBox>();
+		var panelMsgBox = UI("PanelMsgBox", msgBox.transform);
+		Label("TextTitle", panelMsgBox.transform);
+		Label("TextContent", panelMsgBox.transform);
+		Btn("BtnOk", panelMsgBox.transform, null, "OK");
+		Btn("BtnBack", panelMsgBox.transform, () => msgBox.Hide(), "Back");
+		msgBox.panelMsgBox = (RectTransform)panelMsgBox.transform;
+	}
+
 	// AddComponent then set fields: Add<T>(go, "field", value, "field2", value2, ...)
 	public static T Add<T>(GameObject go, params object[] fields) where T : Component
 	{
