@@ -59,7 +59,7 @@ public static class MainScene
 		var iap = Manager<IAPManager>();
 
 		// splash and logo
-		var logo = Label("Logo", canvas, "WITM");
+		var logo = Label("Logo", canvas);
 		var splash = Img("PanelSplash", canvas);
 		Add<SplashScreen>(splash.gameObject, "childImage", Img("ImageSplash", splash.transform), "txt", Label("TextSplash", splash.transform, "presents"),
 			"logo", logo.transform, "fadeInDuration", 3f, "fadeOutDuration", 1f);

@@ -19,6 +19,10 @@ public class PlayerManager : Singleton<PlayerManager>
 	{
 		player = obj;
 		scPlayer = obj.GetComponent<CCPlayer>();
+
+		// A level's own player, spawned after the camera is enabled, is handed on as ChangePlayer does.
+		if (Camera.main != null && Camera.main.GetComponent<CameraFollowPlayer>() != null)
+			SetCameraPlayer();
 	}
 
 	public void SetSpawn(GameObject obj)
@@ -31,6 +35,11 @@ public class PlayerManager : Singleton<PlayerManager>
 		if (spawn != null)
 			spawn.GetComponent<SpawnPlayer>().ChangePlayer();
 
+		SetCameraPlayer();
+	}
+
+	void SetCameraPlayer()
+	{
 		Camera.main.GetComponent<CameraFollowPlayer>().SetPlayer();
 		Camera.main.GetComponent<Camera2TouchMovement>().SetPlayer();
 	}

@@ -24,6 +24,7 @@ public class SceneManager : Singleton<SceneManager>
 
 	public void GotoMain()
 	{
+		currentStage = 0;
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
 	}
 

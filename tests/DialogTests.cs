@@ -125,6 +125,21 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
+	public void EndingShare_AfterALevel_IsTheEndingScene()
+	{
+		PlayerPrefs.SetString("AppExecutionFirstTime", DateTime.Now.ToString());
+		OpenLevel("Chapter1", 1, 1);
+		Input("click BtnPause");
+		Input("click BtnYes");
+		Host.RunSeconds(5);
+		Input("tap Star1");
+		Host.RunSeconds(70);
+		Input("click PanelEnding/BtnShare");
+		Host.RunSeconds(1);
+		Assert.True(Logged("putExtra(\"EXTRA_TITLE\", \"Ending Scene\")"));
+	}
+
+	[Fact]
 	public void Ending2_TellsItsOwnSecondHalf_WithoutPostingAgain()
 	{
 		PlayerPrefs.SetInt("EndingSceneNo", 2);

@@ -153,6 +153,17 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void GoNext_CameraFollowsTheNextLevelsPlayer()
+	{
+		Open("Chapter1", 1, 1);
+		Run("tap NodeGoal", 6);
+		Run("click BtnGoNext", 3);
+		Run("swipe NodeR1 0 100", 3);
+		At(0, 1.5, 0, "Player");
+		Near(Pos("Player") + new Vector3(10, 7, 10), Pos("Main Camera"));
+	}
+
+	[Fact]
 	public void Goal_LastLevel_AllStagesClearWithoutGoNext()
 	{
 		Open("Dream1", 1, 40);

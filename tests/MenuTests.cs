@@ -1,5 +1,6 @@
 // Issue 5, the menu jobs, through the example's Main scene: splash, menus, dream map, settings, texts and boxes, music.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -194,11 +195,12 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Texts_KoreanSystem_ReadsKoreanFile()
+	public void Texts_KoreanMachine_ReadsKoreanFile()
 	{
 		var menu = (Dictionary<string, string>)typeof(MultiLangManager).GetField("menu", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		menu.Clear();
-		Host.SystemLanguage = SystemLanguage.Korean;
+		var machineLanguage = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo("ko-KR");
 		try
 		{
 			LoadMain(1);
@@ -210,7 +212,7 @@ public class MenuTests : GameTest
 		finally
 		{
 			menu.Clear();
-			Host.SystemLanguage = SystemLanguage.English;
+			CultureInfo.CurrentUICulture = machineLanguage;
 		}
 	}
 

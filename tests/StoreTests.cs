@@ -210,8 +210,8 @@ public class StoreTests : GameTest
 		Assert.True(Logged("PlayOneShot: auCameraShutter"));
 		Host.RunSeconds(0.3f);
 		Assert.Equal(1, light.intensity);
-		Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(dataPath, "WITM_ScreenShot.png")), 1, 3));
-		Assert.True(Logged("putExtra(\"EXTRA_TITLE\", \"WITM: play in Stage1-2\")") && Logged("startActivity(android.content.Intent.createChooser())"));
+		Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(Directory.GetFiles(dataPath, "*_ScreenShot.png").Single()), 1, 3));
+		Assert.True(Logged(": play in Stage1-2\")") && Logged("startActivity(android.content.Intent.createChooser())"));
 		Assert.True(LevelManager.isGamePlaying);
 	}
 

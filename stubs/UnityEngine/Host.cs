@@ -31,7 +31,9 @@ namespace UnityEngine
 		public static List<string> Logs { get; } = new List<string>();
 		public static bool PointerOverUI { get; set; }
 		public static bool QuitRequested { get; set; }
-		public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
+		// As Unity answers the device's language, the stand-in answers the machine's UI language: Korean or else English.
+		public static SystemLanguage SystemLanguage =>
+			System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ko" ? SystemLanguage.Korean : SystemLanguage.English;
 		public static string PersistentDataPath { get; set; } = Environment.GetEnvironmentVariable("GAME_DATA_PATH")
 			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "Game");
 
