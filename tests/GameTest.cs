@@ -1,6 +1,7 @@
 // Base of the job tests: a fresh engine, PlayerPrefs in a temporary folder, the example's scenes registered and
 // the game's run-wide state back at its start. The engine is one per process, so tests run one at a time.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -17,6 +18,8 @@ public abstract class GameTest : IDisposable
 	{
 		Host.Reset();
 		Host.PersistentDataPath = dataPath;
+		// the texts the tests quote are the English ones, whatever this machine's language
+		CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
 		Scenes.RegisterAll();
 		SceneManager.currentStage = 0;
 		SceneManager.currentLevel = 1;
