@@ -199,7 +199,6 @@ public class MenuTests : GameTest
 	{
 		var menu = (Dictionary<string, string>)typeof(MultiLangManager).GetField("menu", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		menu.Clear();
-		var machineLanguage = CultureInfo.CurrentUICulture;
 		CultureInfo.CurrentUICulture = new CultureInfo("ko-KR");
 		try
 		{
@@ -212,7 +211,6 @@ public class MenuTests : GameTest
 		finally
 		{
 			menu.Clear();
-			CultureInfo.CurrentUICulture = machineLanguage;
 		}
 	}
 
