@@ -38,11 +38,14 @@ public class ADManager : Singleton<ADManager>
 			Advertisement.Show (ZONE_VIDEO_REWARDED, new ShowOptions (){pause = true, resultCallback = result =>
 				{
 					Common.Log("ShowRewardedVideo : " + result.ToString());
-					Singleton<IAPManager>.Instance.GetCurrency(3);
+					if (result == ShowResult.Finished)
+					{
+						Singleton<IAPManager>.Instance.GetCurrency(3);
 
-					string sTitle = Singleton<MultiLangManager>.Instance.GetTextWithTag("reward");
-					string sMent = Singleton<MultiLangManager>.Instance.GetTextWithTag("gotCoins");
-					Singleton<MsgBox>.Instance.Show(sTitle, sMent);
+						string sTitle = Singleton<MultiLangManager>.Instance.GetTextWithTag("reward");
+						string sMent = Singleton<MultiLangManager>.Instance.GetTextWithTag("gotCoins");
+						Singleton<MsgBox>.Instance.Show(sTitle, sMent);
+					}
 				}
 			});
 		}

@@ -299,6 +299,7 @@ public class CCPlayer : CCLife
 		Singleton<AudioManager>.Instance.StopWalkingSound ();
 		state = StatePlayer.Idle;
 		StopCoroutine2(corMove);
+		StopCoroutine2(corMoveInSameNode);
 		if (nodesPath != null) {
 			nodesPath.Clear ();
 		}

@@ -152,6 +152,12 @@ public class Enemy1 : Enemy
             yield return null;
         }
 
+        // a walker knocked over is left to its fall
+        if (state == StatePlayer.Falling)
+        {
+            yield break;
+        }
+
         if (isChangedRoad)
         {
             FixNodeCurrent(nodeCurrent);
@@ -172,6 +178,10 @@ public class Enemy1 : Enemy
                 else if (state == StatePlayer.Idle)
                 {
                     state = StatePlayer.Walk;
+                }
+                else if (state == StatePlayer.Falling)
+                {
+                    yield break;
                 }
 
                 if (isChangedRoad)
@@ -382,6 +392,11 @@ public class Enemy1 : Enemy
 
     public override void PathChanged()
     {
+        if (state == StatePlayer.Falling || state == StatePlayer.Dying)
+        {
+            return;
+        }
+
         StopWalk();
 
         corStartWalk = StopStartCoroutine(corStartWalk, CRStartWalk());

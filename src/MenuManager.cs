@@ -43,6 +43,7 @@ public class MenuManager : Singleton<MenuManager>
     RectTransform[] btnLevelDreams;
 
     Boolean isCameraTurning = false;
+    Coroutine corMoveCamera;
 
     protected override void UserAwake()
     {
@@ -100,7 +101,7 @@ public class MenuManager : Singleton<MenuManager>
         HideBtnLevels();
         StartCoroutine(CRShowBtnDreams());
 
-        StartCoroutine(CRMoveCamera(camPR[camIndex]));
+        corMoveCamera = StopStartCoroutine(corMoveCamera, CRMoveCamera(camPR[camIndex]));
     }
 
 
@@ -467,6 +468,7 @@ public class MenuManager : Singleton<MenuManager>
 
         SceneManager.currentStage = camIndex;
         StopAllCoroutines();
+        isCameraTurning = false;
         HideBtnChapts();
         if (name.Contains("4"))
         {
@@ -477,7 +479,7 @@ public class MenuManager : Singleton<MenuManager>
         {
             ShowBtnLevels(btns);
         }
-        StartCoroutine(CRMoveCamera(camPR[camIndex]));
+        corMoveCamera = StopStartCoroutine(corMoveCamera, CRMoveCamera(camPR[camIndex]));
     }
 
 
@@ -589,7 +591,7 @@ public class MenuManager : Singleton<MenuManager>
         {
             Common.LogErr("out of menu " + name);
         }
-        StartCoroutine(CRMoveCamera(camPR[camIndex]));
+        corMoveCamera = StopStartCoroutine(corMoveCamera, CRMoveCamera(camPR[camIndex]));
     }
 
     #region overlay menu
@@ -621,13 +623,13 @@ public class MenuManager : Singleton<MenuManager>
         if (Singleton<SceneManager>.Instance.IsDream)
         {
             StartCoroutine(CRShowBtnDreams());
-            StartCoroutine(CRMoveCamera(camPR[5]));
+            corMoveCamera = StopStartCoroutine(corMoveCamera, CRMoveCamera(camPR[5]));
         }
         else
         {
             SceneManager.currentStage = 0;
             StartCoroutine(CRShowBtnChapts());
-            StartCoroutine(CRMoveCamera(camPR[0]));
+            corMoveCamera = StopStartCoroutine(corMoveCamera, CRMoveCamera(camPR[0]));
         }
     }
 

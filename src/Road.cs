@@ -245,7 +245,12 @@ public class Road : HJCC
 			for(int i=0; i<self.childCount; i++)
 			{
 				GameObject child = self.GetChild(i).gameObject;
-				child.GetComponent<Renderer>().enabled = false;
+				// a player or walker standing on the road has its renderers further down
+				Renderer rend = child.GetComponent<Renderer>();
+				if(rend != null)
+				{
+					rend.enabled = false;
+				}
 			}
 		}
 	}

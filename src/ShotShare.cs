@@ -1,7 +1,7 @@
 /*
  * On a button click, briefly brightens the scene's directional light and plays a shutter sound. It
  * then captures the screen at the end of a frame, writes it as a PNG under the persistent data
- * path and hands the file to Android share intents. Gameplay is paused through
+ * path and hands the file to the Android share chooser. Gameplay is paused through
  * LevelManager.isGamePlaying and the button image is made clear while this runs. CloseSharing
  * restores both and clears isProcessing.
  */
@@ -25,7 +25,7 @@ public class ShotShare : MonoBehaviour
     /// </summary>
     float intensityDefault = 0.8f;
 	/// <summary>
-	/// Set when the capture starts and cleared in CloseSharing; ShotAndShare does nothing while it
+	/// Set when the button is tapped and cleared in CloseSharing; ShotAndShare does nothing while it
 	/// is true.
 	/// </summary>
 	bool isProcessing = false;
@@ -48,6 +48,7 @@ public class ShotShare : MonoBehaviour
     void ShotAndShare()
     {
 		if( !isProcessing ) {
+			isProcessing = true;
 			LevelManager.isGamePlaying = false;
 			// The button image is made fully transparent so it does not appear in the captured
 			// frame.
@@ -95,6 +96,7 @@ public class ShotShare : MonoBehaviour
         screenTexture.Apply();
 
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
 
         File.WriteAllBytes(destination, dataToSave);
 
@@ -123,13 +125,12 @@ public class ShotShare : MonoBehaviour
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TITLE"), subjectText);
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), subjectText);
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-        intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+        intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
         // UnityPlayer.currentActivity supplies the running Android activity that launches the
-        // intents.
+        // chooser for the intent.
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-        currentActivity.Call("startActivity", intentObject);
 
         AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "WITM.Share my play");
         currentActivity.Call("startActivity", chooser);

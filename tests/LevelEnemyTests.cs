@@ -112,6 +112,9 @@ public class LevelEnemyTests : GameTest
 		Input("swipe NodeR2 -80 0");
 		Until(() => StateOf("People1") == State.Falling, 2);
 		Assert.True(Get<Rigidbody>("People1").useGravity);
+		// the road's move ends after the fall: the walker is not put back to walking
+		Host.RunSeconds(1);
+		Assert.Equal(State.Falling, StateOf("People1"));
 		Assert.False(Active("PanelMissionFailed"));
 		Until(() => Active("PanelMissionFailed"), 2.1f);
 		Replay();
@@ -120,6 +123,18 @@ public class LevelEnemyTests : GameTest
 		Assert.Equal(State.Dying, StateOf("People3"));
 		Assert.NotNull(Find("PressureFx(Clone)"));
 		Until(() => Active("PanelMissionFailed"), 2);
+	}
+
+	[Fact]
+	public void Walker_KnockedOverBetweenNodes_NoLongerWalksOn()
+	{
+		Open("Chapter1", 1, 8);
+		Until(() => Pos("People1").x > 1.2f, 3);
+		Input("swipe NodeR2 -80 0");
+		Until(() => StateOf("People1") == State.Falling, 3);
+		var fell = Pos("People1");
+		Host.RunSeconds(1);
+		Near(fell, Pos("People1"));
 	}
 
 	[Fact]

@@ -55,6 +55,20 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void Walk_BackToTheNodeLeft_ThenANewPath_GoesAllTheWay()
+	{
+		Open("Chapter1", 1, 1);
+		Run("tap NodeGoal", 0.25f);
+		// a tap on the node just left (the player stands between it and the camera): the player walks back to it
+		PlayerManager.Instance.scPlayer.StartMoving(Find("RoadA").GetComponent<Road>().nodes[0]);
+		Host.RunFrames(3);
+		Assert.InRange(Pos("Player").x, 0.3f, 0.45f);
+		// a new path ends that walk, which no longer stops the player on the way
+		Run("tap NodeGoal", 3);
+		Assert.Equal("RoadB", Find("Player").transform.parent.name);
+	}
+
+	[Fact]
 	public void Swipe_TurnsAroundPlayer_SenseByTouchSide_RaisesAndLinks_EachUsesAMove()
 	{
 		Open("Chapter1", 1, 2);
@@ -258,6 +272,15 @@ public class LevelTests : GameTest
 		Assert.True(Active("PanelMissionFailed"));
 		Run("swipe NodeR1 0 100", 3);
 		Assert.False(Logged("auMoveUp"));
+	}
+
+	[Fact]
+	public void Hide_RoadThePlayerStandsOn_HidesEachNode()
+	{
+		Open("Chapter1", 1, 1);
+		var road = Find("Player").transform.parent.GetComponent<Road>();
+		road.Hide();
+		Assert.All(road.nodes, node => Assert.False(node.GetComponent<Renderer>().enabled));
 	}
 
 	[Fact]

@@ -70,6 +70,35 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void Menus_TouchedWhileTheCameraMovesOrTurns_TheLastTouchWins()
+	{
+		LoadMain(2);
+		var cam = Find("Main Camera").transform;
+		Vector3 dreamView = cam.position;
+		// the camera goes to the view last asked for
+		Input("click BtnReality");
+		Host.RunSeconds(0.2f);
+		Input("click BtnDream");
+		Host.RunSeconds(4);
+		Assert.Equal(dreamView, cam.position);
+		Input("click BtnReality");
+		Host.RunSeconds(2);
+		Input("click BtnChapt4");
+		Host.RunSeconds(3);
+		// a chapter touched while the camera turns: the turn button works again
+		Input("click BtnTurnLeft");
+		Host.RunSeconds(0.2f);
+		Input("click BtnReality");
+		Host.RunSeconds(0.6f);
+		Input("click BtnChapt4");
+		Host.RunSeconds(3);
+		Assert.Equal(0, cam.eulerAngles.y, 1);
+		Input("click BtnTurnLeft");
+		Host.RunSeconds(4);
+		Assert.Equal(90, cam.eulerAngles.y, 1);
+	}
+
+	[Fact]
 	public void Locks_NumberHiddenUntilCompleted_DebugOpensAll_OpenButtonLoadsLevel()
 	{
 		LoadMain();
@@ -212,6 +241,18 @@ public class MenuTests : GameTest
 		{
 			menu.Clear();
 		}
+	}
+
+	[Fact]
+	public void TextContainer_SavedTextsLoadBack()
+	{
+		var saved = new MultiLangTextContainer();
+		saved.texts.Add("settingTitle", "설정");
+		saved.texts.Add("reward", "Reward & more");
+		string path = System.IO.Path.Combine(dataPath, "texts.xml");
+		saved.Save(path);
+		Assert.Equal(saved.texts, MultiLangTextContainer.Load(path).texts);
+		Assert.Equal(saved.texts, MultiLangTextContainer.LoadFromText(System.IO.File.ReadAllText(path)).texts);
 	}
 
 	[Fact]

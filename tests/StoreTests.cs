@@ -105,6 +105,16 @@ public class StoreTests : GameTest
 		Assert.True(Logged("ad shown: videoRewarded"));
 		Assert.Equal("13", TextOf("TextCoin"));
 		Assert.Equal("You got 3 coins.", TextOf("TextContent"));
+		// a skipped or failed video gives nothing
+		Input("click PanelMsgBox/BtnBack");
+		foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed })
+		{
+			Advertisement.Result = result;
+			try { Do("click BtnShop"); Do("click BtnRewardedVideo"); }
+			finally { Advertisement.Result = ShowResult.Finished; }
+			Assert.Equal(13, Coins);
+			Assert.False(Shown("PanelMsgBox"));
+		}
 	}
 
 	[Fact]
@@ -212,6 +222,7 @@ public class StoreTests : GameTest
 		Assert.Equal(1, light.intensity);
 		Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(Directory.GetFiles(dataPath, "*_ScreenShot.png").Single()), 1, 3));
 		Assert.True(Logged(": play in Stage1-2\")") && Logged("startActivity(android.content.Intent.createChooser())"));
+		Assert.Single(Host.Logs, l => l.Contains(".startActivity("));
 		Assert.True(LevelManager.isGamePlaying);
 	}
 

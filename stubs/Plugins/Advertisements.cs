@@ -1,6 +1,6 @@
 // Stand-in for the Unity Ads SDK (UnityEngine.Advertisements, the older API): supported, ready in every
 // zone once initialized (unless test code clears Filled: no ad to show); Show logs the ad and calls back
-// with a finished result.
+// with a finished result (unless test code sets Result: the player skipped it or it failed).
 using System;
 
 namespace UnityEngine.Advertisements
@@ -20,6 +20,7 @@ namespace UnityEngine.Advertisements
 		public static bool isInitialized { get; private set; }
 		public static bool isShowing { get; private set; }
 		public static bool Filled = true; // only test code may clear it
+		public static ShowResult Result = ShowResult.Finished; // only test code may change it
 
 		public static void Initialize(string appId, bool testMode) { isInitialized = true; Debug.Log("ads initialized: " + appId); }
 
@@ -30,7 +31,7 @@ namespace UnityEngine.Advertisements
 			isShowing = true;
 			Debug.Log("ad shown: " + zoneId);
 			isShowing = false;
-			options?.resultCallback?.Invoke(ShowResult.Finished);
+			options?.resultCallback?.Invoke(Result);
 		}
 	}
 }
