@@ -200,6 +200,7 @@ public class AudioManager : Singleton<AudioManager>
 		if (clip == null)
 			clip = currentMusic;
 
+		StopCoroutine2 (corFadeOut);
 		corFadeIn = StopStartCoroutine (corFadeIn, CRFadeInMusic (clip));
 	}
 
@@ -228,7 +229,7 @@ public class AudioManager : Singleton<AudioManager>
 		if (clip == null)
 			clip = currentMusic;
 
-		clip = currentMusic;
+		StopCoroutine2 (corFadeIn);
 		corFadeOut = StopStartCoroutine (corFadeOut, CRFadeOutMusic (clip));
 	}
 	

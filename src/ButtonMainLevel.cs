@@ -33,7 +33,7 @@ public class ButtonMainLevel : MonoBehaviour
     {
         if(scSelfRotate != null)
         {
-            if(isSpin == false) scSelfRotate.enabled = false;
+            scSelfRotate.enabled = isSpin;
         }
     }
 

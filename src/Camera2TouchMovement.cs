@@ -116,7 +116,7 @@ public class Camera2TouchMovement : JALROREX
 			else
 			{
 				// The clamp keeps the angle strictly between 0 and 180 degrees.
-				cam.fieldOfView += pinchDistanceDelta * perspectiveZoomSpeed;
+				cam.fieldOfView += -1 * pinchDistanceDelta * perspectiveZoomSpeed;
 				cam.fieldOfView = Mathf.Clamp(cam.fieldOfView, 0.1f, 179.9f);
 			}
 		}

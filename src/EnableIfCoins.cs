@@ -14,7 +14,7 @@ public class EnableIfCoins : MonoBehaviour
     Button btn;
     Image img;
 
-    void Start()
+    void Awake()
     {
         btn = GetComponent<Button>();
         img = GetComponent<Image>();
@@ -23,9 +23,7 @@ public class EnableIfCoins : MonoBehaviour
 
     void OnEnable()
     {
-        // On first activation OnEnable runs before Start, so the references are still null; the
-        // null checks in Show make this harmless, and the first check a second later finds them
-        // set.
+        // Awake has found the references, so they are hidden from the first activation on.
         Show(false);
         StopAllCoroutines();
         StartCoroutine(CRCheckEnable());

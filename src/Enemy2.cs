@@ -225,6 +225,13 @@ public class Enemy2 : Enemy
 
         while (state == StatePlayer.Walk)
         {
+            ani.speed = LevelManager.isGamePlaying ? 1 : 0;
+            if (!LevelManager.isGamePlaying)
+            {
+                yield return null;
+                continue;
+            }
+
             posPeople = self.localPosition = Vector3.MoveTowards(self.localPosition, posTarget, speed * Time.deltaTime);
 
             if (Common.AlmostEqualXZ(posPeople, posTarget))

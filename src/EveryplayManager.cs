@@ -192,6 +192,7 @@ public class EveryplayManager : Singleton<EveryplayManager>
 	public void OnFaceCamRecordingPermission(bool granted)
 	{
 		faceCamPermissionGranted = granted;
+		startFaceCamWhenPermissionGranted &= granted;
 		
 		if (startFaceCamWhenPermissionGranted)
 		{

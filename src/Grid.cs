@@ -29,8 +29,8 @@ public class Grid : MonoBehaviour
             end = new Vector3(l, 0, z * length + 0.5f);
             Gizmos.DrawLine(start, end);
 
-            start = new Vector3(z * length, 0, -l);
-            end = new Vector3(z * length, 0, l);
+            start = new Vector3(z * length + 0.5f, 0, -l);
+            end = new Vector3(z * length + 0.5f, 0, l);
             Gizmos.DrawLine(start, end);
         }
     }

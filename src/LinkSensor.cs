@@ -98,6 +98,9 @@ public class LinkSensor : HJ
 		}
 		
 		Transform tfSensor= collider.transform;
+		if(tfSensor.parent.gameObject != nodeLinked){
+			return;
+		}
 		GameObject other = tfSensor.parent.parent.gameObject;
 
         if (road == other)

@@ -81,7 +81,7 @@ public class MsgBox : Singleton<MsgBox>
 	
 	void Start()
 	{
-		Hide();
+		panelMsgBox.gameObject.SetActive( false );
 	}
 	
 	public void Show( string pTitle, string pContent )

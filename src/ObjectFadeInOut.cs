@@ -52,6 +52,7 @@ public class ObjectFadeInOut : JALROREX {
 	public void FadeIn()  {
 		isFading = true;
 		self.GetComponent<Renderer>().enabled = true;
+		StopCoroutine2(corFadeOut);
 		corFadeIn = StopStartCoroutine(corFadeIn, CRFadeIn());
 	}
 	
@@ -76,6 +77,7 @@ public class ObjectFadeInOut : JALROREX {
 	public void FadeOut()  {
 		isFading = true;
 		self.GetComponent<Renderer>().enabled = true;
+		StopCoroutine2(corFadeIn);
 		corFadeOut = StopStartCoroutine(corFadeOut, CRFadeOut());
 	}
 	
