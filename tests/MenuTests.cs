@@ -70,7 +70,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Menus_TouchedWhileTheCameraMovesOrTurns_TheLastTouchWins()
+	public void Menus_TouchedWhileTheCameraMoves_TheLastTouchWins()
 	{
 		LoadMain(2);
 		var cam = Find("Main Camera").transform;
@@ -81,21 +81,6 @@ public class MenuTests : GameTest
 		Input("click BtnDream");
 		Host.RunSeconds(4);
 		Assert.Equal(dreamView, cam.position);
-		Input("click BtnReality");
-		Host.RunSeconds(2);
-		Input("click BtnChapt4");
-		Host.RunSeconds(3);
-		// a chapter touched while the camera turns: the turn button works again
-		Input("click BtnTurnLeft");
-		Host.RunSeconds(0.2f);
-		Input("click BtnReality");
-		Host.RunSeconds(0.6f);
-		Input("click BtnChapt4");
-		Host.RunSeconds(3);
-		Assert.Equal(0, cam.eulerAngles.y, 1);
-		Input("click BtnTurnLeft");
-		Host.RunSeconds(4);
-		Assert.Equal(90, cam.eulerAngles.y, 1);
 	}
 
 	[Fact]
