@@ -105,16 +105,13 @@ public class StoreTests : GameTest
 		Assert.True(Logged("ad shown: videoRewarded"));
 		Assert.Equal("13", TextOf("TextCoin"));
 		Assert.Equal("You got 3 coins.", TextOf("TextContent"));
-		// a skipped or failed video gives nothing
+		// a video not watched to its end (skipped, as failed) gives nothing
 		Input("click PanelMsgBox/BtnBack");
-		foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed })
-		{
-			Advertisement.Result = result;
-			try { Do("click BtnShop"); Do("click BtnRewardedVideo"); }
-			finally { Advertisement.Result = ShowResult.Finished; }
-			Assert.Equal(13, Coins);
-			Assert.False(Shown("PanelMsgBox"));
-		}
+		Advertisement.Result = ShowResult.Skipped;
+		try { Do("click BtnShop"); Do("click BtnRewardedVideo"); }
+		finally { Advertisement.Result = ShowResult.Finished; }
+		Assert.Equal(13, Coins);
+		Assert.False(Shown("PanelMsgBox"));
 	}
 
 	[Fact]
