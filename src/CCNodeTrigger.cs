@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // 플레이어는 트리거가 움직이는 노드를 침범하지 않도록 
-public class CCNodeTrigger : JALROREX
+public class CCNodeTrigger : HJ
 {
 	private MoveRoad scMoveRoad;
 	

@@ -8,7 +8,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class Camera2TouchMovement : JALROREX
+public class Camera2TouchMovement : HJ
 {
 	/// <summary>
 	/// True while the current frame has exactly two touches; its falling edge restores following.

@@ -6,7 +6,7 @@
  */
 using UnityEngine;
 
-public class CameraTouchMoveLeftRight : JALROREX {
+public class CameraTouchMoveLeftRight : HJ {
 	public float	MIN_X;
 	public float	moveSensiX = 1f;
 	public float	moveSensiY = 1f;

@@ -8,7 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
-public class CanvasDialog : JALROREX 
+public class CanvasDialog : HJ 
 {
 	Animator ani;
 	Text text;

@@ -7,7 +7,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class ObjectFadeInOut : JALROREX {
+public class ObjectFadeInOut : HJ {
 	bool isFading = false;
 	/// <summary>
 	/// Alpha changes by Time.deltaTime × speed per step, so with 2 a full fade takes about half a

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlayerEyeTrigger : JALROREX
+public class PlayerEyeTrigger : HJ
 {
 	CCPlayer scPlayer;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public class RocketLauncher : JALROREX 
+public class RocketLauncher : HJ 
 {
 	const float START_MARGIN = 30;
 

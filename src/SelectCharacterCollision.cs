@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class SelectCharacterCollision : JALROREX
+public class SelectCharacterCollision : HJ
 {
 	public AudioClip auCollision;
 	public Transform characters;

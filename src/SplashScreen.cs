@@ -8,7 +8,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-public class SplashScreen : JALROREX
+public class SplashScreen : HJ
 {
 	RectTransform panelSplash;
 	Image panelImage;

@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-public class TouchButton : JALROREX
+public class TouchButton : HJ
 {
     public Transform target;
     public string methodName;
