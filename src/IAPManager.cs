@@ -150,8 +150,7 @@ public class IAPManager : Singleton<IAPManager>
 
 	public int GetItemCount(string itemId)
 	{
-		int count = StoreInventory.GetItemBalance(itemId);
-		return count;
+		return StoreInventory.GetItemBalance(itemId);
 	}
 
 	public string GoodsMarketPrice(string itemId)

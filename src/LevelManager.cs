@@ -162,7 +162,7 @@ public class LevelManager : Singleton<LevelManager> {
 
 		if (mustShow) {
 			Singleton<ADManager>.Instance.ShowVideo();
-		} else if (++failedCount % 4 == 0) {
+		} else if (++failedCount % ADManager.INTERVAL == 0) {
 			Singleton<ADManager>.Instance.ShowVideo();
 		}
 	}

@@ -53,9 +53,9 @@ public class MakeMainButtons : MonoBehaviour
 
 			float y = 10;
 			
-			for (int j = 0; j < 40; j++) 
+			for (int j = 0; j < SceneManager.LEVELS_PER_STAGE; j++) 
 			{
-				float z = ((i * 40) + j ) * 2f;
+				float z = ((i * SceneManager.LEVELS_PER_STAGE) + j ) * Z_DELTA;
 				
 				if (isLessThanLimitLeft) 
 				{

@@ -191,7 +191,7 @@ public class MenuManager : Singleton<MenuManager>
     void MakeBtnLevelsInDream()
     {
         Transform trsrButtionLevelsInDream = GameObject.Find("ButtonLevelsInDream").transform;
-        int count = 40;
+        int count = SceneManager.LEVELS_PER_STAGE;
 
         GameObject canvas = GameObject.Find("Canvas");
         CanvasScaler canvasScaler = canvas.GetComponent<CanvasScaler>();

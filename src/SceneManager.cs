@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SceneManager : Singleton<SceneManager>
 {
-	const int LEVELS_PER_STAGE = 40;
+	public const int LEVELS_PER_STAGE = 40;
 
 	public static int currentStage = 0;
 	public static int currentLevel = 1;

@@ -23,12 +23,12 @@ public class SocialManager : Singleton<SocialManager>
 	public void StageAchievementDone()
 	{
 		string id = string.Format("YOUR_ACHIEVEMENT_ID_{0}{1}", Singleton<SceneManager>.Instance.IsDream ? "D" : "R", SceneManager.currentStage);
-		Social.ReportProgress(id, SceneManager.currentLevel * 100.0 / 40, Reported);
+		Social.ReportProgress(id, SceneManager.currentLevel * 100.0 / SceneManager.LEVELS_PER_STAGE, Reported);
 	}
 
 	public void UpdateTopLevelLeaderboard()
 	{
-		PostLeaderboard("YOUR_LEADERBOARD_ID_TOP_LEVEL", (SceneManager.currentStage - 1) * 40 + SceneManager.currentLevel);
+		PostLeaderboard("YOUR_LEADERBOARD_ID_TOP_LEVEL", (SceneManager.currentStage - 1) * SceneManager.LEVELS_PER_STAGE + SceneManager.currentLevel);
 	}
 
 	public void UpdateARCPMLeaderboardInStages()
