@@ -1,4 +1,4 @@
-// The build's first job and the game's own missing classes (issues 2 and 3), through a level scene of the example.
+// A level played through, with the game's own managers, locks, paths and dialogs, in a level scene of the example.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

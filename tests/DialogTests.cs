@@ -1,4 +1,4 @@
-// Issue 8, the dialog and ending jobs, through the example's scenes: story sequences in the tellers' bubbles, road
+// The dialogs and the ending, through the example's scenes: story sequences in the tellers' bubbles, road
 // touches refused while a dialog holds them, a replay cancelling a waiting dialog, the stars and the ending panel.
 using System;
 using System.Linq;

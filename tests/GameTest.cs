@@ -1,4 +1,4 @@
-// Base of the job tests: a fresh engine, PlayerPrefs in a temporary folder, the example's scenes registered and
+// Base of the tests: a fresh engine, PlayerPrefs in a temporary folder, the example's scenes registered and
 // the game's run-wide state back at its start. The engine is one per process, so tests run one at a time.
 using System;
 using System.Globalization;

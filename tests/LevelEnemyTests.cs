@@ -1,4 +1,4 @@
-// Issue 7, the level jobs of coins, enemies, cannons, camera and effects, through the example's level scenes.
+// Coins, enemies, cannons, camera and effects, through the example's level scenes.
 using System;
 using System.Collections.Generic;
 using System.Linq;

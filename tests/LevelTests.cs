@@ -1,4 +1,4 @@
-// Issue 6, the level jobs, through the example's level scenes: open, walk, move roads, pads, the goal, failing.
+// The levels, through the example's level scenes: open, walk, move roads, pads, the goal, failing.
 using System.Linq;
 using UnityEngine;
 using Xunit;

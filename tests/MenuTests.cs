@@ -1,4 +1,4 @@
-// Issue 5, the menu jobs, through the example's Main scene: splash, menus, dream map, settings, texts and boxes, music.
+// The menus, through the example's Main scene: splash, menus, dream map, settings, texts and boxes, music.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 9, the store and service jobs, through the example's scenes: coins, coin packs, restore, no-ads, rewarded video,
+// The store and the services, through the example's scenes: coins, coin packs, restore, no-ads, rewarded video,
 // the character store, video recording, screenshot share, social, the billing service.
 using System.IO;
 using System.Linq;

@@ -1,11 +1,11 @@
-// Issue 10: pause, stage info, the growing text panel, EnableIfCoins, and the sample components of the "Samples" scene.
+// Pause, stage info, the growing text panel, EnableIfCoins, and the sample components of the "Samples" scene.
 using System.Linq;
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class RemainingTests : GameTest
+public class PanelAndSampleTests : GameTest
 {
 	// the quit panel as the designer sets it up: PauseGamePlay, and the panel fitted to StageInfo (Add keeps one already there)
 	static RectTransform QuitPanel()
